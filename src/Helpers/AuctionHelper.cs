@@ -5,6 +5,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using eAuctions.Core.Domain.Bidders;
 using eAuctions.Core.Domain.Common;
+using IdentityModel.Client;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
