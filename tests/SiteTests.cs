@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Security.Cryptography.X509Certificates;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using eAuctions.Web.Helpers;
 using Microsoft.IdentityModel.Tokens;
 using Xunit;
@@ -27,7 +28,7 @@ namespace eAuctions.Web.Tests
         }
 
         [Fact]
-        public void AuctionPageShowsTheAuctionFromTheApiAndRegistersTheUserOnce()
+        public async Task AuctionPageShowsTheAuctionFromTheApiAndRegistersTheUserOnce()
         {
             var page = Get("A");
             Assert.Contains("Currency: € (thousands ., decimals ,, format #.##0,00 €)", page);
@@ -38,16 +39,16 @@ namespace eAuctions.Web.Tests
             Assert.Contains("Currency: $", page);
             Assert.Contains("&quot;Bid&quot;", page);
             Get("A");
-            var bidder = AuctionHelper.GetAuctionBidders(ServiceBase, ServiceVersion, "t", "A").Result.Single();
+            var bidder = (await AuctionHelper.GetAuctionBidders(ServiceBase, ServiceVersion, "t", "A")).Single();
             Assert.Equal("U001 Ana Bidder C001", bidder.UserCode + " " + bidder.Name + " " + bidder.CompanyCode);
         }
 
         [Fact]
-        public void AditionalInformationComesFromTheApiAndAnEmptyAuctionGivesNull()
+        public async Task AditionalInformationComesFromTheApiAndAnEmptyAuctionGivesNull()
         {
-            Assert.Equal("Paper auction", (string)AuctionHelper.GetAditionalInformation(ServiceBase, ServiceVersion, "t", "B").Result["Description"]);
-            Assert.Null(AuctionHelper.GetAditionalInformation(ServiceBase, ServiceVersion, "t", "").Result);
-            Assert.Null(AuctionHelper.GetAuctionBidders(ServiceBase, ServiceVersion, "t", null).Result);
+            Assert.Equal("Paper auction", (string)(await AuctionHelper.GetAditionalInformation(ServiceBase, ServiceVersion, "t", "B"))["Description"]);
+            Assert.Null(await AuctionHelper.GetAditionalInformation(ServiceBase, ServiceVersion, "t", ""));
+            Assert.Null(await AuctionHelper.GetAuctionBidders(ServiceBase, ServiceVersion, "t", null));
         }
 
         [Fact]
