@@ -15,10 +15,11 @@ namespace eAuctions.Stubs
             var listener = new HttpListener();
             listener.Prefixes.Add(args[0]);
             listener.Start();
+            var prefixLength = new System.Uri(args[0]).AbsolutePath.Length;
             while (true)
             {
                 var context = listener.GetContext();
-                var route = context.Request.Url.AbsolutePath.Substring(new System.Uri(args[0]).AbsolutePath.Length);
+                var route = context.Request.Url.AbsolutePath.Substring(prefixLength);
                 var id = route.Substring(route.LastIndexOf('/') + 1);
                 var authorized = (context.Request.Headers["Authorization"] ?? "").Trim().StartsWith("Bearer ");
                 JToken answer = null;

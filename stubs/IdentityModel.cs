@@ -36,21 +36,20 @@ namespace System.IdentityModel.Services
     {
         public static readonly SessionAuthenticationModule SessionAuthenticationModule = new SessionAuthenticationModule();
 
-        public static FederationConfiguration FederationConfiguration
+        public static readonly FederationConfiguration FederationConfiguration = Load();
+
+        private static FederationConfiguration Load()
         {
-            get
-            {
-                var section = (XmlNode)ConfigurationManager.GetSection("system.identityModel");
-                var registry = new ConfigurationBasedIssuerNameRegistry();
-                foreach (XmlElement issuer in section.SelectNodes("identityConfiguration/issuerNameRegistry/trustedIssuers/add"))
-                    registry.ConfiguredTrustedIssuers.Add(issuer.GetAttribute("thumbprint"), issuer.GetAttribute("name"));
-                var audience = new AudienceRestriction();
-                foreach (XmlElement uri in section.SelectNodes("identityConfiguration/audienceUris/add"))
-                    audience.AllowedAudienceUris.Add(new Uri(uri.GetAttribute("value")));
-                var handler = new MachineKeySessionSecurityTokenHandler { Configuration = new SecurityTokenHandlerConfiguration { IssuerNameRegistry = registry, AudienceRestriction = audience } };
-                var handlers = new Dictionary<Type, SecurityTokenHandler> { { typeof(SessionSecurityToken), handler } };
-                return new FederationConfiguration { IdentityConfiguration = new IdentityConfiguration { SecurityTokenHandlers = handlers } };
-            }
+            var section = (XmlNode)ConfigurationManager.GetSection("system.identityModel");
+            var registry = new ConfigurationBasedIssuerNameRegistry();
+            foreach (XmlElement issuer in section.SelectNodes("identityConfiguration/issuerNameRegistry/trustedIssuers/add"))
+                registry.ConfiguredTrustedIssuers.Add(issuer.GetAttribute("thumbprint"), issuer.GetAttribute("name"));
+            var audience = new AudienceRestriction();
+            foreach (XmlElement uri in section.SelectNodes("identityConfiguration/audienceUris/add"))
+                audience.AllowedAudienceUris.Add(new Uri(uri.GetAttribute("value")));
+            var handler = new MachineKeySessionSecurityTokenHandler { Configuration = new SecurityTokenHandlerConfiguration { IssuerNameRegistry = registry, AudienceRestriction = audience } };
+            var handlers = new Dictionary<Type, SecurityTokenHandler> { { typeof(SessionSecurityToken), handler } };
+            return new FederationConfiguration { IdentityConfiguration = new IdentityConfiguration { SecurityTokenHandlers = handlers } };
         }
     }
 
