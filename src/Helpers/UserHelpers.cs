@@ -51,7 +51,7 @@ namespace eAuctions.Web.Helpers
                 var content = new StringContent(jsonObject.ToString(), Encoding.UTF8, "application/json");
                 try
                 {
-                    var resp = await client.PostAsync("", content);
+                    await client.PostAsync("", content);
                 }
                 catch (Exception)
                 {
